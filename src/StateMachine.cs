@@ -174,7 +174,7 @@ public class IdleState : State
 
     private void IsMoving()
     {
-        if (physicController.dx != 0)
+        if (physicController.dx != 0 && stateMachine.actualState == this)
         {
             stateMachine.ChangeState(this, stateMachine.states[1]);
         }

@@ -14,6 +14,16 @@ public static class Play
         Host.Load(scene);
     }
 
+    /// <summary>Opens Act1 and waits until the title cards are gone and the player can move.</summary>
+    public static GameObject Act1()
+    {
+        Open("Act1");
+        for (int i = 0; i < 400 && GameController.instance.currentState != GameController.instance.playState; i++) Host.Frame();
+        Assert.Same(GameController.instance.playState, GameController.instance.currentState);
+        Host.TakeSounds();
+        return GameObject.Find("Player");
+    }
+
     public static void Frames(int count, params string[] keys)
     {
         for (int i = 0; i < count; i++) Host.Frame(keys);
