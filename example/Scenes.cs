@@ -59,7 +59,7 @@ public static class Scenes
         fade.AddComponent<FadeScreen>();
 
         CameraController view = Make("Main Camera", 2, 1.66f, null, "MainCamera").AddComponent<CameraController>();
-        view.MinMax_Width = new Vector2(2, 81);
+        view.MinMax_Width = new Vector2(2, 83);
         view.MinMax_Height = new Vector2(1.5f, 4);
 
         GameObject player = Make("Player", 0, 0.16f, null, "Player");
@@ -87,12 +87,12 @@ public static class Scenes
         others.AddComponent<OtherAudioController>().sounds = new[] { Clip("EnemyDeath"), Clip("Ring"), Clip("Death") };
         view.currentAim = player;
 
-        // The floor, with a pit from x 62 to 66, and a wall at each end.
-        Box(Make("Floor", 29.5f, -0.5f, null, "Floor"), 65, 1, false);
-        Box(Make("Floor", 78, -0.5f, null, "Floor"), 24, 1, false);
+        // The floor, with a pit from x 64 to 68, and a wall at each end.
+        Box(Make("Floor", 30.5f, -0.5f, null, "Floor"), 67, 1, false);
+        Box(Make("Floor", 80, -0.5f, null, "Floor"), 24, 1, false);
         Box(Make("Wall", -3.5f, 2.5f), 1, 5, false);
-        Box(Make("Wall", 90.5f, 2.5f), 1, 5, false);
-        Box(Make("Deadbox", 64, -1.5f, null, "Deadbox"), 4, 1, true);
+        Box(Make("Wall", 92.5f, 2.5f), 1, 5, false);
+        Box(Make("Deadbox", 66, -1.5f, null, "Deadbox"), 4, 1, true);
 
         for (int x = 3; x <= 7; x++) Ring(x, 0.3f);
         GameObject bouncing = Ring(11.5f, 1);
@@ -100,32 +100,32 @@ public static class Scenes
         bouncing.AddComponent<CircleCollider2D>().radius = 0.15f;
         bouncing.AddComponent<RingBehaviour>();
 
-        GameObject spring = Make("Spring", 38, 0.2f);
+        GameObject spring = Make("Spring", 46, 0.2f);
         Draw(spring, "Spring");
         Box(spring, 0.5f, 0.4f, true);
         spring.AddComponent<ForceApplier>().force = new Vector2(0, 600);
         spring.AddComponent<AudioSource>().clip = Clip("Spring");
         spring.AddComponent<SpringSound>().player = player;
-        GameObject booster = Make("Booster", 41, 0.2f, null, "Imp_UP");
+        GameObject booster = Make("Booster", 38, 0.2f, null, "Imp_UP");
         Draw(booster, "Booster");
         Box(booster, 0.5f, 0.4f, true);
-        GameObject spinner = Make("SpinZone", 44, 0.5f);
-        Box(spinner, 0.5f, 1, true);
+        GameObject spinner = Make("SpinZone", 50, 1.5f);
+        Box(spinner, 0.5f, 3, true);
         spinner.AddComponent<StateChanger>().state = "SpinningState";
 
         // The switch opens Block1 ahead and closes Block2 behind; its triggers and state changers are overhead.
-        GameObject toggle = Make("Switch", 48, 0.5f);
+        GameObject toggle = Make("Switch", 54, 0.5f);
         Draw(toggle, "Switch");
         Box(toggle, 0.5f, 1, true);
         GH_52 swap = toggle.AddComponent<GH_52>();
-        swap.block1 = Block("Block1", 50, true);
-        swap.block2 = Block("Block2", 46, false);
-        swap.trigger1 = Box(Make("Trigger1", 49, 4), 0.5f, 0.5f, true).gameObject;
-        swap.trigger2 = Box(Make("Trigger2", 47, 4), 0.5f, 0.5f, true).gameObject;
+        swap.block1 = Block("Block1", 56, true);
+        swap.block2 = Block("Block2", 52, false);
+        swap.trigger1 = Box(Make("Trigger1", 55, 4), 0.5f, 0.5f, true).gameObject;
+        swap.trigger2 = Box(Make("Trigger2", 53, 4), 0.5f, 0.5f, true).gameObject;
         swap.trigger2.SetActive(false);
-        swap.stateChanger1 = Box(Make("StateChanger1", 49, 5), 0.5f, 0.5f, true).gameObject;
+        swap.stateChanger1 = Box(Make("StateChanger1", 55, 5), 0.5f, 0.5f, true).gameObject;
         swap.stateChanger1.AddComponent<StateChanger>().state = "SpinningState";
-        swap.stateChanger2 = Box(Make("StateChanger2", 47, 5), 0.5f, 0.5f, true).gameObject;
+        swap.stateChanger2 = Box(Make("StateChanger2", 53, 5), 0.5f, 0.5f, true).gameObject;
         swap.stateChanger2.AddComponent<StateChanger>().state = "SpinningState";
         swap.stateChanger2.SetActive(false);
 
@@ -151,11 +151,11 @@ public static class Scenes
         blastoid.AddComponent<Animator>();
         blastoid.AddComponent<BlastoidLogic>().laserball = laserball;
 
-        GameObject sign = Make("GoalSign", 80, 1);
+        GameObject sign = Make("GoalSign", 82, 1);
         Draw(sign, "SignStart");
         sign.AddComponent<Animator>().Play("Spinning");
         sign.AddComponent<AudioSource>().clip = Clip("GoalSign");
-        Make("Sparkles", 80, 1.5f, sign.transform).AddComponent<ParticleSystem>();
+        Make("Sparkles", 82, 1.5f, sign.transform).AddComponent<ParticleSystem>();
         Box(sign, 0.6f, 2, true);
         GoalSign goal = sign.AddComponent<GoalSign>();
         goal.eggmanSprite = Art("SignStart");

@@ -156,9 +156,9 @@ public class CameraTests
         Play.Frames(60, "left");
         Assert.True(player.transform.position.x < -0.5f);
         Assert.Equal(2, view.position.x);
-        player.transform.position = new Vector3(85, 5, 0);
+        player.transform.position = new Vector3(88, 5, 0);
         Play.Frames(1);
-        Assert.Equal(81, view.position.x);
+        Assert.Equal(83, view.position.x);
         Assert.Equal(4, view.position.y);
         player.transform.position = new Vector3(40, -1, 0);
         Play.Frames(1);
