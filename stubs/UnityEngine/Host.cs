@@ -40,7 +40,7 @@ namespace UnityEngine
         /// <summary>Loads a scene now: what DontDestroyOnLoad didn't keep is destroyed, then the set-up builds the scene and its objects awake.</summary>
         public static void Load(string sceneName)
         {
-            if (!setups.TryGetValue(sceneName, out Action setup)) throw new InvalidOperationException($"Scene '{sceneName}' has no set-up");
+            Action setup = SetupOf(sceneName);
             foreach (GameObject go in objects.ToArray())
                 if (go.transform.parent is null && !go.kept) Kill(go);
             scene = sceneName;
@@ -53,9 +53,12 @@ namespace UnityEngine
 
         internal static void RequestLoad(string sceneName)
         {
-            if (!setups.ContainsKey(sceneName)) throw new InvalidOperationException($"Scene '{sceneName}' has no set-up");
+            SetupOf(sceneName);
             pending = sceneName;
         }
+
+        static Action SetupOf(string sceneName) =>
+            setups.TryGetValue(sceneName, out Action setup) ? setup : throw new InvalidOperationException($"Scene '{sceneName}' has no set-up");
 
         /// <summary>Takes an object and its children out of the scene, as a prefab: no messages, not found.</summary>
         public static GameObject Prefab(GameObject go)
