@@ -30,9 +30,9 @@ public class DeadState : State
 
     public override void OnExecute()
     {
-        // Waits until the body falls GAPTODEAD units below MinMax_Width.x of the camera controller
+        // Waits until the body falls GAPTODEAD units below MinMax_Height.x of the camera controller
         // before reloading or ending the game.
-        if (playerController.GetPlayer().transform.position.y < playerController.gameController.mainCamera.GetComponent<CameraController>().MinMax_Width.x - GAPTODEAD)
+        if (playerController.GetPlayer().transform.position.y < playerController.gameController.mainCamera.GetComponent<CameraController>().MinMax_Height.x - GAPTODEAD)
         {
             if (playerController.gameController.currentLives > 0)
             {

@@ -189,8 +189,15 @@ public class DeathTests
         Assert.True(player.transform.position.y > 0.5f);
         Play.Frames(60);
         Assert.True(player.transform.position.y < 0);
-        for (int i = 0; i < 200 && Host.frame > 0 && game.currentState != game.startState; i++) Play.Frames(1);
+        float last = 0;
+        for (int i = 0; i < 200 && Host.frame > 0 && game.currentState != game.startState; i++)
+        {
+            if (player != null) last = player.transform.position.y;
+            Play.Frames(1);
+        }
         Assert.Same(game.startState, game.currentState);
+        // The reload waits for the body to fall 5 units under the camera's lowest y, 1.5.
+        Assert.InRange(last, -3.5f, -3.3f);
         Assert.True(player == null);
         Assert.Same(game, GameController.instance);
         Assert.Single(GameObject.FindGameObjectsWithTag("GameController"));
