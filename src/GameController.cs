@@ -32,6 +32,7 @@ public class GameController : MonoBehaviour
     {
         // If there's still no instantiated GameManager
         Singleton();
+        if (instance != this) return;
         
         // Initilize possible states
         InitializeStates();
@@ -152,8 +153,8 @@ public class GameController : MonoBehaviour
         }
         else if(instance != this)
         {
-            // Destroy is delayed, so this duplicate still runs the rest of Awake, including
-            // states, lookups and OnAwake of the start state.
+            // Destroy is delayed, so Awake returns after this call to keep the duplicate from
+            // making states, lookups and the start state's title cards.
             Destroy(gameObject); // multiple instances destroys itself
         }
         DontDestroyOnLoad(gameObject); // Only one instance exists

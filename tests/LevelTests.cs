@@ -33,6 +33,13 @@ public class LevelStartTests
         Play.Frames(1);
         Assert.Same(game, GameController.instance);
         Assert.Single(GameObject.FindGameObjectsWithTag("GameController"));
+
+        // A second controller destroys itself and brings no title cards.
+        Object.Instantiate(Object.FindObjectOfType<Loader>().gameController);
+        Play.Frames(1);
+        Assert.Same(game, GameController.instance);
+        Assert.Single(GameObject.FindGameObjectsWithTag("GameController"));
+        Assert.Empty(Cards());
     }
 }
 

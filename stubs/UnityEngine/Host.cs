@@ -150,10 +150,11 @@ namespace UnityEngine
             foreach (MonoBehaviour script in go.components.OfType<MonoBehaviour>().ToArray()) Run(script, message, argument);
         }
 
-        // A script's first message of a frame comes after its Start.
+        // A script's first message of a frame comes after its Start; one destroyed before its Start gets none.
         static void Run(MonoBehaviour script, string message, object argument)
         {
             if (!Object.Alive(script) || !script.gameObject.Active) return;
+            if (!script.started && (destroying.Contains(script) || destroying.Contains(script.gameObject))) return;
             if (!script.started)
             {
                 script.started = true;
