@@ -243,7 +243,7 @@ public class RunningState : State
     }
 
     private void HasStopped() {
-        if(!physicController.IsMoving())
+        if(!physicController.IsMoving() && stateMachine.actualState == this)
             stateMachine.ChangeState(this, stateMachine.states[0]);
     }
 

@@ -105,11 +105,20 @@ public class MovingTests
     }
 
     [Fact]
-    public void AJumpTakenFromStandingWithAnArrowIsAJump()
+    public void AJumpTakenFromStandingOrAgainstAWallWithAnArrowIsAJump()
     {
         GameObject player = Play.Act1();
+        StateMachine states = player.GetComponent<StateMachine>();
         Play.Frames(1, "right", "space");
-        Assert.Equal("JumpingState", player.GetComponent<StateMachine>().CurrentState());
+        Assert.Equal("JumpingState", states.CurrentState());
+        Assert.Equal(new[] { "Jump" }, Host.TakeSounds());
+
+        // Pushing against the wall, the player is RunningState every other frame.
+        Play.Frames(300, "left");
+        if (states.CurrentState() != "RunningState") Play.Frames(1, "left");
+        Host.TakeSounds();
+        Play.Frames(1, "left", "space");
+        Assert.Equal("JumpingState", states.CurrentState());
         Assert.Equal(new[] { "Jump" }, Host.TakeSounds());
     }
 
