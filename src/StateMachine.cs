@@ -231,7 +231,7 @@ public class RunningState : State
             physicController.FlipFreezeRotation(true);
         }
 
-        if (Input.GetKeyDown("down") || Input.GetKeyDown("s")) { 
+        if ((Input.GetKeyDown("down") || Input.GetKeyDown("s")) && stateMachine.actualState == this) { 
             stateMachine.ChangeState(this, stateMachine.states[3]);
         }
     }
