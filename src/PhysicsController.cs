@@ -172,14 +172,14 @@ public class PhysicsController : MonoBehaviour
     //We pass 2 booleans to see which value we are freezing.
     public void FreezePositions(bool X, bool Y)
     {
-        // Each assignment replaces the constraints, so passing both true leaves only Y frozen.
+        // Each flag is added to the constraints, so a rotation freeze set before stays.
         if (X)
         {
-            rb.constraints = RigidbodyConstraints2D.FreezePositionX;
+            rb.constraints |= RigidbodyConstraints2D.FreezePositionX;
         }
         if (Y)
         {
-            rb.constraints = RigidbodyConstraints2D.FreezePositionY;
+            rb.constraints |= RigidbodyConstraints2D.FreezePositionY;
         }
     }
 

@@ -123,8 +123,8 @@ namespace UnityEngine
             {
                 Vector2 v = rb.velocity;
                 v.y += Gravity * rb.gravityScale * dt;
-                if (rb.constraints == RigidbodyConstraints2D.FreezePositionX) v.x = 0;
-                if (rb.constraints == RigidbodyConstraints2D.FreezePositionY) v.y = 0;
+                if (rb.constraints.HasFlag(RigidbodyConstraints2D.FreezePositionX)) v.x = 0;
+                if (rb.constraints.HasFlag(RigidbodyConstraints2D.FreezePositionY)) v.y = 0;
                 rb.transform.position += new Vector3(v.x * dt, v.y * dt, 0);
                 rb.contacts = new List<Collider2D>();
                 bool grounded = false;
