@@ -71,8 +71,7 @@ public class GameOverMenu : MonoBehaviour
 
         if (currentState == State.WaitMiddle)
         {
-            // A key press and a time-out can both fire in the same frame; the time-out then
-            // overwrites hasPressedKey with false.
+            // A key press wins over a time-out in the same frame.
             if(Input.anyKeyDown) 
             {
                 currentState = State.RunsToRight;
@@ -84,7 +83,7 @@ public class GameOverMenu : MonoBehaviour
 
             // The cast truncates toward zero, so the wait ends once currentTime drops below 1, not
             // at 0.
-            if((int)currentTime <= 0) 
+            else if((int)currentTime <= 0) 
             {
                 currentState = State.RunsToRight;
                 hasPressedKey = false;
