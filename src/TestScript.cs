@@ -32,8 +32,8 @@ public class TestScript:MonoBehaviour {
         
 
 
-        // Force is added every frame, so acceleration depends on frame rate.
-        rb.AddForce(new Vector2(dx * SPEED, 0));
+        // Force is added every frame, so it is scaled by the frame's share of a physics step.
+        rb.AddForce(new Vector2(dx * SPEED * Time.deltaTime / Time.fixedDeltaTime, 0));
 
         if (fixedAngle)
         {
