@@ -218,14 +218,14 @@ public class RunningState : State
 
         // The gap between 4.5 and 3 keeps the walk and run animations from flipping back and forth
         // near one speed.
-        if (Mathf.Abs(physicController.velocity.x) > 4.5f && currentAnimation == "Walking")
+        if (Mathf.Abs(physicController.velocity.x) > 4.5f && currentAnimation == "Walking" && stateMachine.actualState == this)
         {
             ChangeAnimation();
             // Rotation is unfrozen while running so the player can tilt on slopes; it is frozen
             // again on slowing or after a jump.
             physicController.FlipFreezeRotation(false);
         }
-        else if (Mathf.Abs(physicController.velocity.x) < 3f && currentAnimation == "Running")
+        else if (Mathf.Abs(physicController.velocity.x) < 3f && currentAnimation == "Running" && stateMachine.actualState == this)
         {
             ChangeAnimation();
             physicController.FlipFreezeRotation(true);

@@ -105,7 +105,7 @@ public class MovingTests
     }
 
     [Fact]
-    public void AJumpTakenFromStandingOrAgainstAWallWithAnArrowIsAJump()
+    public void AJumpTakenWithAnArrowFromStandingAgainstAWallOrAsTheRunStartsIsAJump()
     {
         GameObject player = Play.Act1();
         StateMachine states = player.GetComponent<StateMachine>();
@@ -120,6 +120,19 @@ public class MovingTests
         Play.Frames(1, "left", "space");
         Assert.Equal("JumpingState", states.CurrentState());
         Assert.Equal(new[] { "Jump" }, Host.TakeSounds());
+
+        // Counts the frames from rest to the run animation, then jumps in the last of them.
+        Animator animator = player.GetComponentInChildren<Animator>();
+        Play.Frames(100);
+        Play.Put(player, 70);
+        Play.Frames(2);
+        int frames = 0;
+        for (; frames < 200 && animator.state != "Running"; frames++) Play.Frames(1, "right");
+        Play.Put(player, 70);
+        Play.Frames(2);
+        Play.Frames(frames - 1, "right");
+        Play.Frames(1, "right", "space");
+        Assert.Equal("Jumping", animator.state);
     }
 
     [Fact]
