@@ -252,7 +252,7 @@ public class StartState : GameState
             //Moves and Updates positions of UI elements untill they reach their positions
             if(zoneName.transform.position.x > zoneName_finalX)
             {
-                zoneName.transform.Translate(new Vector3(-1, 0, 0) * Time.deltaTime * TEXT_SPEED);
+                zoneName.transform.Translate(Vector3.left * Time.deltaTime * TEXT_SPEED);
             }
             else
             {
@@ -261,7 +261,7 @@ public class StartState : GameState
 
             if(zone.transform.position.x > zone_finalX)
             {
-                zone.transform.Translate(new Vector3(-1, 0, 0) * Time.deltaTime * TEXT_SPEED);
+                zone.transform.Translate(Vector3.left * Time.deltaTime * TEXT_SPEED);
             }
             else
             {
@@ -270,7 +270,7 @@ public class StartState : GameState
 
             if(act.transform.position.y > act_finalY)
             {
-                act.transform.Translate(new Vector3(0, -1, 0) * Time.deltaTime * TEXT_SPEED);
+                act.transform.Translate(Vector3.down * Time.deltaTime * TEXT_SPEED);
             }
             else
             {
@@ -279,7 +279,7 @@ public class StartState : GameState
 
             if(banner.transform.position.y > banner_finalY)
             {
-                banner.transform.Translate(new Vector3(0, -1, 0) * Time.deltaTime * TEXT_SPEED);
+                banner.transform.Translate(Vector3.down * Time.deltaTime * TEXT_SPEED);
             }
             else
             {
@@ -310,7 +310,7 @@ public class StartState : GameState
             //Moves and Updates positions of UI elements untill they reach their original positions
             if(zoneName.transform.position.x < zoneName_X)
             {
-                zoneName.transform.Translate(new Vector3(1, 0, 0) * Time.deltaTime * TEXT_SPEED);
+                zoneName.transform.Translate(Vector3.right * Time.deltaTime * TEXT_SPEED);
             }
             else
             {
@@ -319,7 +319,7 @@ public class StartState : GameState
 
             if(zone.transform.position.x < zone_X)
             {
-                zone.transform.Translate(new Vector3(1, 0, 0) * Time.deltaTime * TEXT_SPEED);
+                zone.transform.Translate(Vector3.right * Time.deltaTime * TEXT_SPEED);
             }
             else
             {
@@ -330,7 +330,7 @@ public class StartState : GameState
             // came from.
             if(act.transform.position.y > -act_Y)
             {
-                act.transform.Translate(new Vector3(0, -1, 0) * Time.deltaTime * TEXT_SPEED);
+                act.transform.Translate(Vector3.down * Time.deltaTime * TEXT_SPEED);
             }
             else
             {
@@ -339,7 +339,7 @@ public class StartState : GameState
             
             if(banner.transform.position.y < banner_Y)
             {
-                banner.transform.Translate(new Vector3(0, 1, 0) * Time.deltaTime * TEXT_SPEED);
+                banner.transform.Translate(Vector3.up * Time.deltaTime * TEXT_SPEED);
             }
             else
             {
