@@ -788,11 +788,11 @@ public class ReloadState : GameState
         gameController = gc;
         // The old player still exists during this frame, so renaming it lets NewPlayerCreated tell
         // the two apart.
-        gameController.player.gameObject.name = "OldPlayer";
+        gameController.player.name = "OldPlayer";
 
         //Reload level scene and identify it for late
         string name = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
-        UnityEngine.SceneManagement.SceneManager.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(name);
         // LoadScene finishes on a later frame, which is why OnExecute polls for the new player.
         newScene = UnityEngine.SceneManagement.SceneManager.GetSceneByName(name);
     }

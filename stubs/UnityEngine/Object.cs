@@ -45,7 +45,6 @@ namespace UnityEngine
 
         public string tag { get; set; } = "Untagged";
         public Transform transform { get; private set; }
-        public GameObject gameObject => this;
         public bool activeSelf { get; internal set; } = true;
 
         public GameObject() : this("New Game Object") { }
